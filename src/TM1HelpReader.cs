@@ -34,7 +34,7 @@ namespace Lanrovan.Controls
             // <dir>\..\Manuals\<three-letter language>\TM1 Rules Guide.xml, for example "eng" for
             // English.
             Path = System.Reflection.Assembly.GetCallingAssembly().Location;
-            int i = Path.LastIndexOf("\\");
+            int i = Path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             Path = Path.Substring(0, i);
             
             string lang = System.Globalization.CultureInfo.CurrentCulture.ThreeLetterISOLanguageName;

@@ -431,8 +431,8 @@ namespace Lanrovan.Controls
 
 			//starting point for help file
 			string p = System.Reflection.Assembly.GetCallingAssembly().Location;
-			p = p.Substring(0,p.LastIndexOf(@"\"));
-			int i = p.LastIndexOf(@"\");
+			p = p.Substring(0,p.LastIndexOf(Path.DirectorySeparatorChar));
+			int i = p.LastIndexOf(Path.DirectorySeparatorChar);
 			if (i > 0)
 			{
 				p = p.Substring(0,i);
