@@ -761,5 +761,18 @@ namespace Lanrovan.Controls
 			hevent.Handled = true;
 		}//OnHelpRequested()
 
+		/// <summary>
+		/// Mono raises no HelpRequested for F1, so the key is handed to OnHelpRequested here.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData == Keys.F1)
+			{
+				this.OnHelpRequested(new HelpEventArgs(Control.MousePosition));
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
 	}
 }

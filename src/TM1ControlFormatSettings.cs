@@ -188,11 +188,11 @@ namespace Lanrovan.Controls
             // A Transparent background lets the white of panel1 show through in the preview.
             lblDemoBox.BackColor = colorBackground.BackColor;
             // set Underline, then Underline Color
-            if (_userFormatSetting.Underline.Length > 0) 
+            if (cbxUnderStyle.SelectedIndex >= 0) 
             {
                 lblDemoBox.SelectionUnderlineStyle = (LabelEx.UnderlineStyle)(cbxUnderStyle.SelectedIndex);
             }
-            if (_userFormatSetting.UnderlineColor.Length > 0)
+            if (cbxUnderlineColor.SelectedIndex >= 0)
                 lblDemoBox.SelectionUnderlineColor = (LabelEx.UnderlineColor)(cbxUnderlineColor.SelectedIndex);
             lblDemoBox.Text = tmp;
         }
@@ -318,6 +318,7 @@ namespace Lanrovan.Controls
 			this.cbxUnderStyle.TabIndex = 10;
 			this.cbxUnderStyle.TabStop = false;
 			this.cbxUnderStyle.Text = "None";
+			this.cbxUnderStyle.SelectedIndexChanged += new System.EventHandler(this.underline_CheckedChanged);
 			// 
 			// cbxBorderStyle
 			// 
@@ -486,6 +487,7 @@ namespace Lanrovan.Controls
 			this.cbxUnderlineColor.TabIndex = 19;
 			this.cbxUnderlineColor.TabStop = false;
 			this.cbxUnderlineColor.Text = "Black";
+			this.cbxUnderlineColor.SelectedIndexChanged += new System.EventHandler(this.underline_CheckedChanged);
 			// 
 			// syncTextBox
 			// 

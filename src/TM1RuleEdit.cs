@@ -1010,9 +1010,9 @@ namespace Lanrovan.Controls
 			try
 			{
 				XmlNode  fromFile = xDoc.SelectSingleNode("/ArrayOfConfigLanguage/ConfigLanguage[@name='TM1Rule']/formats");
-				if (!Directory.Exists(TM1RuleEdit.ApplicationDataPath))
+				if (!Directory.Exists(TM1RuleEdit.ApplicationDataPath + @"\Lanrovan\TM1"))
 				{
-					Directory.CreateDirectory(TM1RuleEdit.ApplicationDataPath);
+					Directory.CreateDirectory(TM1RuleEdit.ApplicationDataPath + @"\Lanrovan\TM1");
 				}
 
 				if (!File.Exists(fullname))
@@ -2164,8 +2164,8 @@ namespace Lanrovan.Controls
 			{ Tm1ApiDef.Logger("Inline syntax error: " + ex.Message, 1); } 
 		}
 		/// <summary>
-		/// True from the moment a list item is inserted until the next list opens, so TextChanged
-		/// ignores the text the insert adds.
+		/// True from the moment a list item is inserted until the next key or list opening, so
+		/// TextChanged ignores the text the insert adds.
 		/// </summary>
 		private bool replacing;
 		/// <summary>
@@ -2517,6 +2517,7 @@ namespace Lanrovan.Controls
 		{
 			bool matching = true;
 			this.sessionModified = true;			
+			this.timer3.Start();
 
 			// Clear statusbar text if required
 			if ( this.editControl1.StatusBarSettings.TextPanel.Panel.Text.Length > 0  )
@@ -2617,6 +2618,7 @@ namespace Lanrovan.Controls
 		/// </summary>
 		private void editControl1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
+			this.replacing = false;
 			if (e.KeyCode == System.Windows.Forms.Keys.Return && editControl1.ContextChoiceController.IsVisible == false) 
 			{
 					this.enter = true;
@@ -3989,6 +3991,7 @@ namespace Lanrovan.Controls
 			// viewToolTips
 			// 
 			this.viewToolTips.Checked = true;
+			this.viewAutoCompletes.Checked = true;
 			this.viewToolTips.ID = "viewFunctionTooltips";
 			this.viewToolTips.ShowMnemonicUnderlinesAlways = true;
 			this.viewToolTips.Tag = "Function Tooltips";
@@ -4512,6 +4515,7 @@ namespace Lanrovan.Controls
 			this.editControl1.RegisteringDefaultKeyBindings += new System.EventHandler(this.editControl1_RegisteringDefaultKeyBindings);
 			this.editControl1.TextChanging += new Syncfusion.Windows.Forms.Edit.TextChangingEventHandler(this.editControl1_TextChanging);
 			this.editControl1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.editControl1_MouseDown);
+			this.editControl1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.editControl1_KeyDown);
 			this.editControl1.ContextChoiceSelectedTextInsert += new Syncfusion.Windows.Forms.Edit.ContextChoiceTextInsertEventHandler(this.editControl1_ContextChoiceSelectedTextInsert);
 			this.editControl1.ContextChoiceClose += new Syncfusion.Windows.Forms.Edit.ContextChoiceCloseEventHandler(this.editControl1_ContextChoiceClose);
 			this.editControl1.UpdateContextToolTip += new Syncfusion.Windows.Forms.Edit.UpdateTooltipEventHandler(this.editControl1_UpdateContextToolTip);

@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Lanrovan.Host;
+using Microsoft.Win32;
 using Syncfusion.Windows.Forms.Edit;
 
 namespace Lanrovan.Controls.Tests
@@ -96,6 +98,39 @@ namespace Lanrovan.Controls.Tests
 				}
 			}
 			throw new ArgumentException("No button " + tag);
+		}
+
+		/// <summary>
+		/// Makes a browser of the tests' own the system's default one, with nothing shown yet.
+		/// </summary>
+		public static void Browser()
+		{
+			string exe = Path.Combine(Ui.Home, "browser.exe");
+			File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" >> '" + Path.Combine(Ui.Home, "browser.log") + "'\n");
+			Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
+			File.Delete(Path.Combine(Ui.Home, "browser.log"));
+			using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"HTTP\shell\open\command"))
+			{
+				key.SetValue(null, exe);
+			}
+		}
+
+		/// <summary>
+		/// The last address the browser was asked to show, waiting a little for it; null if none.
+		/// </summary>
+		public static string Browsed()
+		{
+			string log = Path.Combine(Ui.Home, "browser.log");
+			for (int i = 0; i < 50 && !File.Exists(log); i++)
+			{
+				System.Threading.Thread.Sleep(100);
+			}
+			if (!File.Exists(log))
+			{
+				return null;
+			}
+			string[] lines = File.ReadAllLines(log);
+			return lines.Length > 0 ? lines[lines.Length - 1] : null;
 		}
 	}
 }

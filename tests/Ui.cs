@@ -26,6 +26,9 @@ namespace Lanrovan.Controls.Tests
 		static Ui()
 		{
 			Directory.CreateDirectory(Home);
+			// The folder goes with the run, so the test browser it registers is seen to be gone.
+			AppDomain.CurrentDomain.DomainUnload += RemoveHome;
+			AppDomain.CurrentDomain.ProcessExit += RemoveHome;
 			Environment.SetEnvironmentVariable("HOME", Home);
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, ".config"));
 			// The forms thread touches no static field of this class, whose initialisation waits
@@ -125,12 +128,13 @@ namespace Lanrovan.Controls.Tests
 		}
 
 		/// <summary>
-		/// Clicks the window's button that gives result, or closes the window with it.
+		/// Clicks the window's button that gives result, or closes the window with it. A message
+		/// box is closed with the result, since Mono gives its No button the result Cancel.
 		/// </summary>
 		public static void Press(Form form, DialogResult result)
 		{
 			Button button = FindButton(form, result);
-			if (button != null)
+			if (button != null && form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) == null)
 			{
 				button.PerformClick();
 			}
@@ -207,6 +211,17 @@ namespace Lanrovan.Controls.Tests
 					open.Remove(f);
 					f.DialogResult = DialogResult.Cancel;
 				}
+			}
+		}
+
+		private static void RemoveHome(object sender, EventArgs e)
+		{
+			try
+			{
+				Directory.Delete(Home, true);
+			}
+			catch (Exception)
+			{
 			}
 		}
 	}

@@ -332,7 +332,7 @@ namespace Syncfusion.Windows.Forms.Edit
 					return null;
 				int startLine, startColumn, endLine, endColumn;
 				this.GetLineColumn(this.textBox.SelectionStart, out startLine, out startColumn);
-				this.GetLineColumn(this.textBox.SelectionStart + this.textBox.SelectionLength, out endLine, out endColumn);
+				this.GetLineColumn(this.textBox.SelectionStart + this.textBox.SelectedText.Length, out endLine, out endColumn);
 				return new Selection(new CoordinatePoint(startLine, startColumn), new CoordinatePoint(endLine, endColumn), this.textBox.SelectedText);
 			}
 		}
@@ -374,7 +374,7 @@ namespace Syncfusion.Windows.Forms.Edit
 		public void SetTextColor(CoordinatePoint start, CoordinatePoint end, Color color)
 		{
 			int selectionStart = this.textBox.SelectionStart;
-			int selectionLength = this.textBox.SelectionLength;
+			int selectionLength = this.textBox.SelectedText.Length;
 			this.SelectRange(start, end);
 			this.textBox.SelectionColor = color;
 			this.textBox.Select(selectionStart, selectionLength);
@@ -384,7 +384,7 @@ namespace Syncfusion.Windows.Forms.Edit
 		public void SetUnderline(CoordinatePoint start, CoordinatePoint end, Format format)
 		{
 			int selectionStart = this.textBox.SelectionStart;
-			int selectionLength = this.textBox.SelectionLength;
+			int selectionLength = this.textBox.SelectedText.Length;
 			this.SelectRange(start, end);
 			this.textBox.SelectionFont = new Font(this.textBox.Font, format.UnderlineStyle == UnderlineStyle.None ? FontStyle.Regular : FontStyle.Underline);
 			this.textBox.Select(selectionStart, selectionLength);
@@ -409,7 +409,7 @@ namespace Syncfusion.Windows.Forms.Edit
 		{
 			string[] lines = this.GetLines();
 			int selectionStart = this.textBox.SelectionStart;
-			int selectionLength = this.textBox.SelectionLength;
+			int selectionLength = this.textBox.SelectedText.Length;
 			this.updating++;
 			for (int line = firstLine; line <= lastLine; line++)
 			{
@@ -690,7 +690,7 @@ namespace Syncfusion.Windows.Forms.Edit
 		private void ProcessDefaultKey(KeyEventArgs e)
 		{
 			int start = this.textBox.SelectionStart;
-			int length = this.textBox.SelectionLength;
+			int length = this.textBox.SelectedText.Length;
 			switch (e.KeyData)
 			{
 				case Keys.Return:
@@ -746,7 +746,7 @@ namespace Syncfusion.Windows.Forms.Edit
 			e.Handled = true;
 			if (this.ReadOnly || Char.IsControl(e.KeyChar))
 				return;
-			this.ReplaceText(this.textBox.SelectionStart, this.textBox.SelectionLength, e.KeyChar.ToString(), TextChange.Insert);
+			this.ReplaceText(this.textBox.SelectionStart, this.textBox.SelectedText.Length, e.KeyChar.ToString(), TextChange.Insert);
 		}
 
 		/// <summary>A right-click outside the selection first moves the caret to the click.</summary>
@@ -755,7 +755,7 @@ namespace Syncfusion.Windows.Forms.Edit
 			if (e.Button == MouseButtons.Right)
 			{
 				int index = this.textBox.GetCharIndexFromPosition(e.Location);
-				if (index < this.textBox.SelectionStart || index >= this.textBox.SelectionStart + this.textBox.SelectionLength)
+				if (index < this.textBox.SelectionStart || index >= this.textBox.SelectionStart + this.textBox.SelectedText.Length)
 				{
 					this.textBox.Select(index, 0);
 				}
