@@ -494,6 +494,8 @@ namespace Lanrovan.Controls.Tests
 		/// </summary>
 		private static void AnswerFileDialog(Form form, string fileName)
 		{
+			// Mono's file dialog starts in the desktop folder and refuses any name while it is missing.
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
 			FileDialog dialog = (FileDialog)Field(form, form.GetType(), "owner");
 			dialog.CheckFileExists = false;
 			((ComboBox)Field(dialog, typeof(FileDialog), "fileNameComboBox")).Text = fileName;

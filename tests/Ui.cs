@@ -196,7 +196,21 @@ namespace Lanrovan.Controls.Tests
 				texts.Add(TextOf(f));
 				if (answer != null)
 				{
-					answer(f);
+					// Answered from the message loop, so that this timer goes on to see the
+					// windows that the answer itself opens.
+					Action<Form> respond = answer;
+					Form form = f;
+					marshal.BeginInvoke((MethodInvoker)delegate
+					{
+						try
+						{
+							respond(form);
+						}
+						catch (Exception error)
+						{
+							unexpected = error.Message;
+						}
+					});
 				}
 			}
 			foreach (Form f in new List<Form>(open.Keys))
