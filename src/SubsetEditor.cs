@@ -1,3 +1,5 @@
+// Stand-in for the TM1 subset editor, which this project cannot have: a plain dialog listing the
+// elements of a dimension, read through the TM1 API.
 using System;
 using System.Windows.Forms;
 

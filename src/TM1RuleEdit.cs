@@ -3991,7 +3991,6 @@ namespace Lanrovan.Controls
 			// viewToolTips
 			// 
 			this.viewToolTips.Checked = true;
-			this.viewAutoCompletes.Checked = true;
 			this.viewToolTips.ID = "viewFunctionTooltips";
 			this.viewToolTips.ShowMnemonicUnderlinesAlways = true;
 			this.viewToolTips.Tag = "Function Tooltips";
@@ -3999,6 +3998,7 @@ namespace Lanrovan.Controls
 			// 
 			// viewAutoCompletes
 			// 
+			this.viewAutoCompletes.Checked = true;
 			this.viewAutoCompletes.ID = "viewAutoCompletes";
 			this.viewAutoCompletes.ShowMnemonicUnderlinesAlways = true;
 			this.viewAutoCompletes.Tag = "Autocomplete";

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -101,6 +100,16 @@ namespace Lanrovan.Controls
 		public void SetLicenseAndBuild(string dataIn)
 		{
 			this.tm1RuleEdit1.LicenseAndBuildInfo = dataIn;
+		}
+
+		/// <summary>
+		/// A window that closes (not one whose closing is cancelled) stops and removes the backup,
+		/// as File > Exit does.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			this.tm1RuleEdit1.StopAutoSave();
+			base.OnFormClosed(e);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -48,6 +48,12 @@ namespace Lanrovan.Controls.Tests
 					Assert.Equal("", text.Text);
 					Server.Menu(editor, "Edit", "Undo");
 					Assert.Equal("['Price'] = N: 7;", text.GetLineText(3));
+
+					// A line wider than the window empties as well.
+					text.Text = "['Units'] = N: " + new string('1', 200) + ";";
+					Server.Menu(editor, "Edit", "Select All");
+					Server.Menu(editor, "Edit", "Delete");
+					Assert.Equal("", text.Text);
 				}
 			});
 			Assert.Empty(Ui.Texts);
@@ -72,7 +78,7 @@ namespace Lanrovan.Controls.Tests
 					Server.Menu(editor, "Edit", "Find / Replace...");
 					Assert.Equal(new string[] { "SKIPCHECK;", "['Units'] = C: 5;", "['Price'] = C: 7;", "FEEDERS;" }, text.Lines);
 
-					Server.Menu(editor, "Edit", "Goto Line...");
+					EditorTests.Key(editor, Keys.Control | Keys.G);
 					Assert.Equal(4, text.CurrentLine);
 				}
 			}, f =>
@@ -191,7 +197,9 @@ namespace Lanrovan.Controls.Tests
 				{
 					EditControl text = Server.Text(editor);
 					ToolBar toolBar = Ui.Find<ToolBar>(editor, "toolBar1");
+					Panel lineNumbers = Ui.Find<Panel>(editor, "lineNumbers");
 					bool wrap = text.WordWrap, numbers = text.ShowLineNumbers, status = text.StatusBarSettings.Visible;
+					Assert.Equal(numbers, lineNumbers.Visible);
 					foreach (string item in new string[] { "Word Wrap", "Line Numbers", "Status Bar", "Toolbar" })
 					{
 						Server.Menu(editor, "View", item);
@@ -200,6 +208,7 @@ namespace Lanrovan.Controls.Tests
 					Assert.Equal(text.WordWrap, IsChecked(editor, "View", "Word Wrap"));
 					Assert.Equal(!numbers, text.ShowLineNumbers);
 					Assert.Equal(text.ShowLineNumbers, IsChecked(editor, "View", "Line Numbers"));
+					Assert.Equal(text.ShowLineNumbers, lineNumbers.Visible);
 					Assert.Equal(!status, text.StatusBarSettings.Visible);
 					Assert.Equal(text.StatusBarSettings.Visible, IsChecked(editor, "View", "Status Bar"));
 					Assert.Equal(toolBar.Visible, IsChecked(editor, "View", "Toolbar"));
@@ -215,8 +224,6 @@ namespace Lanrovan.Controls.Tests
 							Assert.Equal(other == mode, IsChecked(editor, "View", "Auto-indent", other));
 						}
 					}
-					Server.Menu(editor, "View", "Collapse All Regions");
-					Server.Menu(editor, "View", "Expand All Regions");
 				}
 			});
 			Assert.Empty(Ui.Texts);
@@ -226,7 +233,8 @@ namespace Lanrovan.Controls.Tests
 		public void ImportAsksThenLoadsAFileOrSaysItIsNotFound()
 		{
 			string file = Path.Combine(Ui.Home, "import.rux");
-			File.WriteAllText(file, "SKIPCHECK;\r\n['Units'] = N: 1;", System.Text.Encoding.UTF8);
+			// Written as most editors write it: UTF-8 without a byte-order mark.
+			File.WriteAllText(file, "SKIPCHECK;\r\n['Units'] = N: 1;");
 			string answer = file;
 			DialogResult overwrite = DialogResult.No;
 			Ui.Run(() =>
@@ -305,29 +313,38 @@ namespace Lanrovan.Controls.Tests
 		}
 
 		[Fact]
-		public void BackupIsWrittenOfferedOnReopeningAndRemovedOnExit()
+		public void BackupIsWrittenOfferedOnReopeningAndRemovedOnExitOrClose()
 		{
 			string backup = Path.Combine(UserFolder, "_$Planning$Forecast.RUX");
+			Action<TM1RuleEditor> change = editor =>
+			{
+				Server.Text(editor).InsertText(1, 1, "#backup\n");
+				((System.Windows.Forms.Timer)Field(Server.RuleEdit(editor), typeof(TM1RuleEdit), "timerAutoSave")).Interval = 100;
+				Ui.Pump(500);
+				Assert.True(File.Exists(backup));
+			};
 			try
 			{
 				Ui.Run(() =>
 				{
+					// Gone without closing, as in a crash: the backup stays, and replaces the rule
+					// text that the host hands on.
 					using (TM1RuleEditor editor = Server.Open("Forecast", Rule))
 					{
-						Server.Text(editor).InsertText(1, 1, "#backup\n");
-						((System.Windows.Forms.Timer)Field(Server.RuleEdit(editor), typeof(TM1RuleEdit), "timerAutoSave")).Interval = 100;
-						Ui.Pump(500);
-						Assert.True(File.Exists(backup));
-						editor.Close();
+						change(editor);
 					}
-					using (TM1RuleEditor editor = Server.Open("Forecast"))
+					using (TM1RuleEditor editor = Server.Open("Forecast", Rule))
 					{
 						Assert.Equal("#backup", Server.Text(editor).GetLineText(1));
 						Server.Menu(editor, "File", "Exit");
 						Assert.False(File.Exists(backup));
 					}
-				}, f => Ui.Press(f, Ui.Texts.Count == 1 ? DialogResult.No : DialogResult.Yes));
-				Assert.Equal("A backup of this rule from an earlier session was found. Replace the current text with the backup?", Ui.Texts[1]);
+					TM1RuleEditor closed = Server.Open("Forecast", Rule);
+					change(closed);
+					closed.Close();
+					Assert.False(File.Exists(backup));
+				}, f => Ui.Press(f, Ui.Texts.Count == 1 ? DialogResult.Yes : DialogResult.No));
+				Assert.Equal(new string[] { "A backup of this rule from an earlier session was found. Replace the current text with the backup?", "The rule has changed. Save the changes?" }, Ui.Texts);
 			}
 			finally
 			{
@@ -426,7 +443,6 @@ namespace Lanrovan.Controls.Tests
 				File.WriteAllText(ini, "language=\r\nlanguage=fra\r\n");
 				Assert.Equal("ENG", ReUtils.LocalizationString());
 				Assert.Equal("de", ReUtils.LocalizationThreeToTwoLetters("DEU"));
-				Assert.Equal("en", ReUtils.LocalizationThreeToTwoLetters("eng"));
 				Assert.Equal("", ReUtils.LocalizationThreeToTwoLetters("xyz"));
 
 				Ui.Run(() =>

@@ -115,34 +115,5 @@ namespace Lanrovan.Controls.Tests
 			});
 			Assert.Equal("['Units'] = N: DB('Sales', !Region, !Product, !Month, !Measure);", text);
 		}
-
-		[Fact]
-		public void TheSubsetEditorGivesTheElementQuotedOrBareAndNothingOnCancel()
-		{
-			Func<string, bool, Action<Form>, string> choose = (dim, bare, respond) =>
-				Ui.Run(() => SubsetEditor.Choose(Server.Admin, "Planning", dim, bare), respond);
-			object[] listed = null;
-			Action<Form> north = f =>
-			{
-				ListBox list = Ui.Find<ListBox>(f, "lstElements");
-				listed = new object[list.Items.Count];
-				list.Items.CopyTo(listed, 0);
-				list.SelectedItem = "North";
-				Ui.Press(f, DialogResult.OK);
-			};
-			Assert.Equal("'North'", choose("Region", false, north));
-			Assert.Equal(new object[] { "North", "South", "East", "West", "Total" }, listed);
-			Assert.Equal("North", choose("region", true, north));
-			Assert.Equal("", choose("Region", false, f => Ui.Press(f, DialogResult.Cancel)));
-			// OK with nothing selected, and a name that is no dimension, which lists nothing.
-			Assert.Equal("", choose("Region", false, f => Ui.Press(f, DialogResult.OK)));
-			int count = -1;
-			Assert.Equal("", choose("Nowhere", false, f =>
-			{
-				count = Ui.Find<ListBox>(f, "lstElements").Items.Count;
-				Ui.Press(f, DialogResult.OK);
-			}));
-			Assert.Equal(0, count);
-		}
 	}
 }

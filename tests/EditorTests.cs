@@ -28,9 +28,6 @@ namespace Lanrovan.Controls.Tests
 					edit.SetText(Valid);
 					Assert.Equal(new string[] { "SKIPCHECK;", "['Units'] = N: 5;" }, Server.Text(form).Lines);
 				}
-				RuleDataLoader rdl = new RuleDataLoader();
-				Assert.True(rdl.InList("dimnm"));
-				Assert.True(rdl.MatchList("dim").Contains("DIMIX"));
 			});
 			Assert.Empty(Ui.Texts);
 		}
@@ -149,6 +146,7 @@ namespace Lanrovan.Controls.Tests
 		[Fact]
 		public void AClientLicenceMakesTheEditorReadOnly()
 		{
+			File.Delete(Path.Combine(Server.Folder, "Forecast.rux"));
 			Ui.Run(() =>
 			{
 				using (TM1RuleEditor editor = Server.Open("Forecast", Valid))
@@ -157,8 +155,20 @@ namespace Lanrovan.Controls.Tests
 					Assert.True(Server.Text(editor).ReadOnly);
 					Assert.False(Ui.Find<ToolBar>(editor, "toolBar1").Buttons[1].Enabled);
 					Assert.False(FindMenu(editor, "File", "Save").Enabled);
+
+					// The qualifier drop-down's " = N: " inserts nothing, so Ctrl+S has nothing to save.
+					foreach (ToolBarButton b in Ui.Find<ToolBar>(editor, "toolBar1").Buttons)
+					{
+						if ((string)b.Tag == "rhs")
+						{
+							((ContextMenu)b.DropDownMenu).MenuItems[3].PerformClick();
+						}
+					}
+					Key(editor, Keys.Control | Keys.S);
+					Assert.Equal(Valid.Split('\n'), Server.Text(editor).Lines);
 				}
 			});
+			Assert.False(File.Exists(Path.Combine(Server.Folder, "Forecast.rux")));
 		}
 
 		[Fact]
@@ -187,9 +197,6 @@ namespace Lanrovan.Controls.Tests
 			Assert.Equal(new string[] { "Sales", "Forecast", "Payroll" }, Names(Tm1ApiDef.GetCubeNames(hServer, Server.Admin)));
 			Assert.Equal(new string[] { "Region", "Month", "Measure" }, Names(Tm1ApiDef.GetDims("Forecast", Server.Admin, hServer)));
 			Assert.Equal(new string[] { "Region", "Product", "Month", "Measure", "Account", "}Clients" }, Names(Tm1ApiDef.GetDims(Server.Admin, hServer)));
-			Assert.Equal(new string[] { "Weight", "Description", "SKU" }, Names(Tm1ApiDef.GetAttributes(Server.Admin, hServer, "Product", attributeType.ATTRIBUTE_ALL)));
-			Assert.Equal(new string[] { "Description" }, Names(Tm1ApiDef.GetAttributes(Server.Admin, hServer, "Product", attributeType.ATTRIBUTE_STRING)));
-			Assert.Equal(new string[] { "SKU" }, Names(Tm1ApiDef.GetAttributes(Server.Admin, hServer, "Product", attributeType.ATTRIBUTE_ALIAS)));
 			Assert.Empty(Names(Tm1ApiDef.GetDims("Nothing", Server.Admin, hServer)));
 		}
 

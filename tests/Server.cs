@@ -38,11 +38,11 @@ namespace Lanrovan.Controls.Tests
 		{
 			TM1RuleEditor editor = new TM1RuleEditor();
 			editor.SetStandAlone(true);
-			editor.SetInputData(hUser == 0 ? Admin : hUser, "Planning", cube);
 			if (rule != null)
 			{
 				editor.SetRuleText(rule);
 			}
+			editor.SetInputData(hUser == 0 ? Admin : hUser, "Planning", cube);
 			editor.Show();
 			return editor;
 		}

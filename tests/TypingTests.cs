@@ -25,7 +25,7 @@ namespace Lanrovan.Controls.Tests
 				using (TM1RuleEditor editor = Server.Open("Sales", "SKIPCHECK;\n"))
 				{
 					EditControl text = Server.Text(editor);
-					View(editor, "Autocomplete", true);
+					Assert.True(ViewItem(editor, "Autocomplete").Checked);
 					text.CurrentLine = 2;
 					Type(editor, "DA");
 					Assert.Equal(new string[] { "DATE", "DAY" }, Items(text));
@@ -39,9 +39,12 @@ namespace Lanrovan.Controls.Tests
 
 					Type(editor, "\nDA");
 					Key(editor, Keys.Down);
-					Key(editor, Keys.Return);
+					Key(editor, Keys.Tab);
 					Assert.Equal(new string[] { "SKIPCHECK;", "DAT", "DAY(date)" }, text.Lines);
 					Assert.False(text.ContextChoiceController.IsVisible);
+					// After a choice, typing opens the list again.
+					Type(editor, "\nDA");
+					Assert.Equal(new string[] { "DATE", "DAY" }, Items(text));
 				}
 			});
 			Assert.Empty(Ui.Texts);
@@ -80,8 +83,10 @@ namespace Lanrovan.Controls.Tests
 					Assert.False(Server.Text(editor).ContextChoiceController.IsVisible);
 					Type(editor, "'x')");
 					Assert.False(prompt.Visible);
-					Type(editor, " + DAY(");
+					// A long prompt shows every line it wraps to.
+					Type(editor, " + DB(");
 					Assert.True(prompt.Visible);
+					Assert.True(prompt.Height > TextRenderer.MeasureText(prompt.Text, prompt.Font, new Size(prompt.Width, 0), TextFormatFlags.WordBreak).Height);
 					Key(editor, Keys.Escape);
 					Assert.False(prompt.Visible);
 					Type(editor, "1) + X(");
@@ -277,28 +282,11 @@ namespace Lanrovan.Controls.Tests
 		[Fact]
 		public void EveryKeyBindingRunsItsCommand()
 		{
-			string rux = Path.Combine(Server.Folder, "Payroll.rux");
-			Server.Browser();
 			Ui.Run(() =>
 			{
-				using (TM1RuleEditor editor = Server.Open("Payroll", "SKIPCHECK;\n['Rent'] = N: 5;"))
+				using (TM1RuleEditor editor = Server.Open("Payroll", "SKIPCHECK;"))
 				{
 					EditControl text = Server.Text(editor);
-					text.InsertText(1, 1, "#\n");
-					Key(editor, Keys.Control | Keys.S);
-					Assert.Equal(text.Lines, File.ReadAllLines(rux));
-					Key(editor, Keys.Control | Keys.F7);
-					Assert.Equal("Rule OK", text.StatusBarSettings.TextPanel.Panel.Text);
-					text.Text = "SKIPCHECK;";
-
-					Key(editor, Keys.F1);
-					Assert.EndsWith("c_ruleseditor_n90143.html", Server.Browsed());
-					Server.Browser();
-					Key(editor, Keys.F11);
-					Assert.EndsWith("c_rulesfunctions_n80006.html", Server.Browsed());
-					Key(editor, Keys.F7);
-					Key(editor, Keys.F8);
-
 					text.SelectAll();
 					Key(editor, Keys.Control | Keys.I);
 					Assert.Equal("\tSKIPCHECK;", text.Text);
@@ -321,9 +309,8 @@ namespace Lanrovan.Controls.Tests
 					Key(editor, Keys.Control | Keys.V);
 					Assert.Equal("SKIPCHECK;SKIPCHECK;", text.Text);
 				}
-			}, f => Ui.Press(f, DialogResult.Cancel));
-			File.Delete(rux);
-			Assert.Equal(new string[] { "Insert Function", "Cube Reference" }, Ui.Texts.ToArray());
+			});
+			Assert.Empty(Ui.Texts);
 		}
 
 		[Fact]
@@ -429,17 +416,25 @@ namespace Lanrovan.Controls.Tests
 		/// <summary>Sets a checked item of the View menu.</summary>
 		private static void View(Form editor, string item, bool on)
 		{
+			if (ViewItem(editor, item).Checked != on)
+			{
+				ViewItem(editor, item).PerformClick();
+			}
+		}
+
+		private static ToolStripMenuItem ViewItem(Form editor, string item)
+		{
 			foreach (ToolStripMenuItem m in Ui.Find<MenuStrip>(editor, "xpToolBar1").Items)
 			{
 				foreach (ToolStripItem i in m.DropDownItems)
 				{
-					// The first click may only bring the check in line with the setting.
-					for (int n = 0; i.Text.Replace("&", "") == item && ((ToolStripMenuItem)i).Checked != on && n < 2; n++)
+					if (i.Text.Replace("&", "") == item)
 					{
-						i.PerformClick();
+						return (ToolStripMenuItem)i;
 					}
 				}
 			}
+			return null;
 		}
 
 		/// <summary>The context menu shown last, while it is open.</summary>

@@ -26,9 +26,11 @@ namespace Lanrovan.Controls.Tests
 		static Ui()
 		{
 			Directory.CreateDirectory(Home);
-			// The folder goes with the run, so the test browser it registers is seen to be gone.
+			// The folder goes with the run, and with it Mono's registry of the tests' own, where the
+			// tests' browser is registered.
 			AppDomain.CurrentDomain.DomainUnload += RemoveHome;
 			AppDomain.CurrentDomain.ProcessExit += RemoveHome;
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "registry"));
 			Environment.SetEnvironmentVariable("HOME", Home);
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, ".config"));
 			// The forms thread touches no static field of this class, whose initialisation waits

@@ -171,6 +171,15 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 			{
 				this.shortcut = value;
 				this.menuItem.ShortcutKeys = (Keys)value;
+				// Mono registers a shortcut when its item is added to a menu: one already added is
+				// added again.
+				ToolStrip menu = this.menuItem.Owner;
+				if (menu != null)
+				{
+					int index = menu.Items.IndexOf(this.menuItem);
+					menu.Items.Remove(this.menuItem);
+					menu.Items.Insert(index, this.menuItem);
+				}
 			}
 		}
 

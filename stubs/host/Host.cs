@@ -80,11 +80,12 @@ namespace Lanrovan.Host
 			}
 			TM1RuleEditor editor = new TM1RuleEditor();
 			editor.SetStandAlone(true);
-			editor.SetInputData(hUser, args[0], args[1]);
+			// The rule text comes first, so that a backup recovered by SetInputData replaces it.
 			if (args.Length > 2)
 			{
 				editor.SetRuleText(File.ReadAllText(args[2]));
 			}
+			editor.SetInputData(hUser, args[0], args[1]);
 			string licence = Environment.GetEnvironmentVariable("TM1HOST_LICENSE");
 			if (!String.IsNullOrEmpty(licence))
 			{

@@ -87,7 +87,6 @@ namespace Syncfusion.Windows.Forms.Edit
 
 		private void InitTip(Label tip, string name)
 		{
-			tip.AutoSize = true;
 			tip.BackColor = SystemColors.Info;
 			tip.BorderStyle = BorderStyle.FixedSingle;
 			tip.ForeColor = SystemColors.InfoText;
@@ -95,6 +94,17 @@ namespace Syncfusion.Windows.Forms.Edit
 			tip.Name = name;
 			tip.Padding = new Padding(2);
 			tip.Visible = false;
+			tip.TextChanged += new EventHandler(this.tip_TextChanged);
+		}
+
+		/// <summary>
+		/// A tip wraps its text at its maximum width. Mono's AutoSize keeps such a label one wrapped
+		/// line too short, so the tip is given its wrapped size here.
+		/// </summary>
+		private void tip_TextChanged(object sender, EventArgs e)
+		{
+			Label tip = (Label)sender;
+			tip.Size = tip.GetPreferredSize(tip.MaximumSize);
 		}
 
 		#region Choice list
@@ -172,7 +182,8 @@ namespace Syncfusion.Windows.Forms.Edit
 
 		/// <summary>
 		/// Raises ContextChoiceItemSelected and ContextChoiceSelectedTextInsert for the selected
-		/// item; unless that is cancelled, the item replaces the current word. Then closes the list.
+		/// item; unless that is cancelled or the text is read-only, the item replaces the current word.
+		/// Then closes the list.
 		/// </summary>
 		private void ChooseContextChoice()
 		{
@@ -186,7 +197,7 @@ namespace Syncfusion.Windows.Forms.Edit
 			{
 				this.ContextChoiceSelectedTextInsert(this.contextChoiceController, e);
 			}
-			if (!e.Cancel)
+			if (!e.Cancel && !this.ReadOnly)
 			{
 				int start, end;
 				this.GetCurrentWordBounds(out start, out end);
@@ -353,7 +364,7 @@ namespace Syncfusion.Windows.Forms.Edit
 				int index = this.choiceList.SelectedIndex + (e.KeyData == Keys.Up ? -1 : 1);
 				this.choiceList.SelectedIndex = Math.Max(0, Math.Min(index, this.choiceList.Items.Count - 1));
 			}
-			else if (this.contextChoiceController.Visible && e.KeyData == Keys.Return)
+			else if (this.contextChoiceController.Visible && (e.KeyData == Keys.Return || e.KeyData == Keys.Tab))
 			{
 				this.ChooseContextChoice();
 			}

@@ -35,6 +35,8 @@ namespace Syncfusion.Windows.Forms.Edit
 	public partial class EditControl : UserControl, ISupportInitialize
 	{
 		internal RichTextBox textBox;
+		private Panel lineNumbers;
+		private bool showLineNumbers = true;
 		private StatusBar statusBar;
 		private StatusBarSettings statusBarSettings;
 		private Config configurator;
@@ -74,6 +76,7 @@ namespace Syncfusion.Windows.Forms.Edit
 		private void InitializeComponent()
 		{
 			this.textBox = new RichTextBox();
+			this.lineNumbers = new Panel();
 			this.statusBar = new StatusBar();
 			this.statusBarSettings = new StatusBarSettings(this.statusBar);
 			this.configurator = new Config();
@@ -96,6 +99,15 @@ namespace Syncfusion.Windows.Forms.Edit
 			this.textBox.TextChanged += new EventHandler(this.textBox_TextChanged);
 			this.textBox.HandleCreated += new EventHandler(this.textBox_HandleCreated);
 			this.textBox.VisibleChanged += new EventHandler(this.textBox_VisibleChanged);
+			this.textBox.VScroll += new EventHandler(this.textBox_VScroll);
+			// 
+			// lineNumbers
+			// 
+			this.lineNumbers.BackColor = SystemColors.Window;
+			this.lineNumbers.Dock = DockStyle.Left;
+			this.lineNumbers.Name = "lineNumbers";
+			this.lineNumbers.Size = new Size(20, 200);
+			this.lineNumbers.Paint += new PaintEventHandler(this.lineNumbers_Paint);
 			// 
 			// statusBar
 			// 
@@ -108,6 +120,7 @@ namespace Syncfusion.Windows.Forms.Edit
 			// EditControl
 			// 
 			this.Controls.Add(this.textBox);
+			this.Controls.Add(this.lineNumbers);
 			this.Controls.Add(this.statusBar);
 			this.Name = "EditControl";
 			this.Size = new Size(300, 200);
@@ -182,13 +195,18 @@ namespace Syncfusion.Windows.Forms.Edit
 			return this.GetLines()[line - 1];
 		}
 
+		/// <summary>InsertText, DeleteText and DeleteAll change nothing in a read-only text.</summary>
 		public void InsertText(int line, int column, string text)
 		{
+			if (this.ReadOnly)
+				return;
 			this.ReplaceText(this.GetIndex(line, column), 0, text, TextChange.Insert);
 		}
 
 		public void DeleteText(CoordinatePoint start, CoordinatePoint end)
 		{
+			if (this.ReadOnly)
+				return;
 			int from = this.GetIndex(start.VirtualLine, start.VirtualColumn);
 			int to = this.GetIndex(end.VirtualLine, end.VirtualColumn);
 			this.ReplaceText(Math.Min(from, to), Math.Abs(to - from), "", TextChange.Delete);
@@ -196,6 +214,8 @@ namespace Syncfusion.Windows.Forms.Edit
 
 		public void DeleteAll()
 		{
+			if (this.ReadOnly)
+				return;
 			this.ReplaceText(0, this.textBox.Text.Length, "", TextChange.Delete);
 		}
 
@@ -290,6 +310,9 @@ namespace Syncfusion.Windows.Forms.Edit
 			this.updating++;
 			if (index == 0 && length == this.textBox.Text.Length)
 			{
+				// Mono draws the old selection over a new text while it sets it, and fails when the
+				// selection reaches past the new text's end.
+				this.textBox.Select(0, 0);
 				this.textBox.Rtf = this.BuildRtf(text.Split('\n'));
 				this.lines = null;
 			}
@@ -317,6 +340,32 @@ namespace Syncfusion.Windows.Forms.Edit
 				return;
 			this.isModified = true;
 			this.OnTextChanged(EventArgs.Empty);
+		}
+
+		/// <summary>Every change of the text ends here: the line numbers follow it.</summary>
+		protected override void OnTextChanged(EventArgs e)
+		{
+			this.lineNumbers.Width = TextRenderer.MeasureText(this.GetLines().Length + "0", this.textBox.Font).Width;
+			this.lineNumbers.Invalidate();
+			base.OnTextChanged(e);
+		}
+
+		private void textBox_VScroll(object sender, EventArgs e)
+		{
+			this.lineNumbers.Invalidate();
+		}
+
+		/// <summary>Numbers the lines shown in the text box, beside each line's first character.</summary>
+		private void lineNumbers_Paint(object sender, PaintEventArgs e)
+		{
+			string[] lines = this.GetLines();
+			int line, column;
+			this.GetLineColumn(this.textBox.GetCharIndexFromPosition(Point.Empty), out line, out column);
+			for (int y = 0; line <= lines.Length && y < this.lineNumbers.Height; line++)
+			{
+				y = this.textBox.GetPositionFromCharIndex(this.GetIndex(line, 1)).Y;
+				TextRenderer.DrawText(e.Graphics, line.ToString(), this.textBox.Font, new Rectangle(0, y, this.lineNumbers.Width - 4, this.textBox.Font.Height), SystemColors.GrayText, TextFormatFlags.Right);
+			}
 		}
 
 		#endregion
@@ -585,11 +634,11 @@ namespace Syncfusion.Windows.Forms.Edit
 			this.encoding = encoding;
 		}
 
-		/// <summary>A byte-order mark decides the encoding; without one the set encoding is used.</summary>
+		/// <summary>A byte-order mark decides the encoding; a file without one is read as UTF-8.</summary>
 		public void LoadFile(string path)
 		{
 			string text;
-			using (StreamReader reader = new StreamReader(path, this.encoding, true))
+			using (StreamReader reader = new StreamReader(path, Encoding.UTF8, true))
 			{
 				text = reader.ReadToEnd();
 			}
@@ -605,18 +654,26 @@ namespace Syncfusion.Windows.Forms.Edit
 			this.isModified = false;
 		}
 
-		/// <summary>Raises Closing; the control keeps its text.</summary>
+		/// <summary>Raises Closing while the text has changes; the control keeps its text.</summary>
 		public void Close()
 		{
-			this.RaiseClosing();
+			if (this.isModified)
+			{
+				this.RaiseClosing();
+			}
 		}
 
+		/// <summary>Raises Closing; unless it is cancelled, no changes are left to ask about.</summary>
 		private StreamCloseEventArgs RaiseClosing()
 		{
 			StreamCloseEventArgs e = new StreamCloseEventArgs();
 			if (this.Closing != null)
 			{
 				this.Closing(this, e);
+			}
+			if (e.Action != SaveChangesAction.Cancel)
+			{
+				this.isModified = false;
 			}
 			return e;
 		}
@@ -785,8 +842,18 @@ namespace Syncfusion.Windows.Forms.Edit
 		public bool UseTabs { get; set; } = true;
 		public int TabSize { get; set; } = 4;
 
+		/// <summary>Shows the line numbers in a margin left of the text.</summary>
+		public bool ShowLineNumbers
+		{
+			get { return this.showLineNumbers; }
+			set
+			{
+				this.showLineNumbers = value;
+				this.lineNumbers.Visible = value;
+			}
+		}
+
 		// The settings below only hold their values.
-		public bool ShowLineNumbers { get; set; } = true;
 		public bool ShowIndicatorMargin { get; set; } = true;
 		public bool ShowSelectionMargin { get; set; } = true;
 		public bool ShowUserMargin { get; set; }
