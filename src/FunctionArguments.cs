@@ -601,7 +601,8 @@ namespace Lanrovan.Controls
 				if((_argValue.Length == 0) &&
 					(String.Compare(_ttype, "optional-boolean", true) == 0))
 				{
-					this._returnString = this._returnString.Substring(0, this._returnString.LastIndexOf(","));
+					// A lone flag has no comma before it; then the cut keeps "NAME(".
+					this._returnString = this._returnString.Substring(0, Math.Max(this._returnString.LastIndexOf(","), curFunction.Name.Length + 1));
 				}
 
 				_returnString+=")";
@@ -699,6 +700,7 @@ namespace Lanrovan.Controls
 					maxWidth = newWidth;
 				}
 			}
+			g.Dispose();
 			// Capped at the primary screen width so a very long name cannot push the list off
 			// screen.
 			if(maxWidth > Screen.PrimaryScreen.Bounds.Width)

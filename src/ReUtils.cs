@@ -278,7 +278,7 @@ namespace Lanrovan.Controls
       string currSettings = settings.Replace("<settings>", "");
       currSettings = currSettings.Replace("</settings>", "");
 
-      // A failure to create the folder is ignored here; the save below then fails and is swallowed
+      // A failure to create the folder is ignored here; the save below then fails and is logged
       // by the general catch.
       if (!Directory.Exists(ReUtils.ApplicationDataPath + @"\Lanrovan\TM1"))
       {
@@ -308,6 +308,8 @@ namespace Lanrovan.Controls
 
         // get Settings node 
         XmlNode settingsNode = xmlDoc.SelectSingleNode("/preferences/settings");
+        if (settingsNode == null)
+          settingsNode = xmlDoc.DocumentElement.AppendChild(xmlDoc.CreateElement("settings"));
 
         // delete previous settings
         settingsNode.InnerXml = "";
@@ -323,8 +325,10 @@ namespace Lanrovan.Controls
         // Malformed XML in the existing file shows this message, and the file is left unsaved.
         MessageBox.Show("Local Config file error, restoring defaults\n" + Ex.Message);
       }
-      catch (Exception)
-      {}
+      catch (Exception Ex)
+      {
+        Tm1ApiDef.Logger("Error saving options: " + Ex.Message, 2);
+      }
     }
 
     /// <summary>

@@ -120,9 +120,9 @@ namespace Lanrovan.Controls
                     cbxUnderStyle.Text = _userFormatSetting.Underline;
                 if (_userFormatSetting.UnderlineColor.Length > 0) 
                 {
-                    colorUnderline.BackColor = ColorTranslator.FromHtml(_userFormatSetting.UnderlineColor);
-                    // The stored underline color is used both as input to ColorTranslator.FromHtml
-                    // and as the combo item name, so it has to work as both.
+                    // The stored underline color is a combo item name. Color.FromName takes any
+                    // text; a name that is no known color, such as OliveGreen, gives a transparent one.
+                    colorUnderline.BackColor = Color.FromName(_userFormatSetting.UnderlineColor);
                     cbxUnderlineColor.Text = _userFormatSetting.UnderlineColor;
                 }
                 // A stored underline style turns the underline checkbox on even when Style lacks
@@ -152,7 +152,11 @@ namespace Lanrovan.Controls
                 // Only the style comes from the checkboxes. The font name and size always come
                 // from the stored setting.
                 Font tmpFont = new Font(_userFormatSetting.FontName, _userFormatSetting.emSize, _fontStyle);
+                Font oldFont = lblDemoBox.Font;
                 lblDemoBox.Font = tmpFont;
+                // The preview's first font is the control's own; only the ones made here are freed.
+                if (oldFont != this.Font)
+                    oldFont.Dispose();
                 lblDemoBox.ForeColor = colorText.BackColor;
                 if (_userFormatSetting.Underline.Length > 0) 
                 {
@@ -183,7 +187,10 @@ namespace Lanrovan.Controls
                 _fontStyle ^= FontStyle.Italic;
             
             Font tmpFont = new Font(_userFormatSetting.FontName, _userFormatSetting.emSize, _fontStyle);
+            Font oldFont = lblDemoBox.Font;
             lblDemoBox.Font = tmpFont;
+            if (oldFont != this.Font)
+                oldFont.Dispose();
             lblDemoBox.ForeColor = colorText.BackColor;
             // A Transparent background lets the white of panel1 show through in the preview.
             lblDemoBox.BackColor = colorBackground.BackColor;

@@ -247,6 +247,7 @@ namespace Lanrovan.Controls
                                 strError = resMgr.GetString("ERROR_PERMISSION_DENIED");
                             }
                             System.Windows.Forms.MessageBox.Show("Cube handle error: " + strError );
+                            Tm1ApiDef.TM1ValPoolDestroy(pool_handle);
                             return;
                         }
                         Tm1ApiDef.TM1ValPoolDestroy(pool_handle);					
@@ -1589,8 +1590,8 @@ namespace Lanrovan.Controls
 
 			int tmp = 0;
 			int tmpcol = 0;
-			// A selection made upwards has its ends swapped, so top is the upper line.
-			if (top > bot) 
+			// A selection made upwards or leftwards has its ends swapped, so top is the upper end.
+			if (top > bot || (top == bot && topcol > botcol)) 
 			{
 				tmp = top;
 				top = bot;
@@ -2332,7 +2333,8 @@ namespace Lanrovan.Controls
 		/// <summary>
 		/// Unsaved text prompts Yes, No or Cancel. Cancel keeps the editor open, and No discards
 		/// the changes. Yes saves; if the save fails, the user may still exit, which closes the
-		/// parent form, or answer No, which discards. A successful save leaves e.Action unchanged.
+		/// parent form, or answer No, which keeps the editor open. A successful save leaves
+		/// e.Action unchanged.
 		/// </summary>
 		private void editControl1_Closing(object sender, Syncfusion.Windows.Forms.Edit.StreamCloseEventArgs e)
 		{
@@ -2363,7 +2365,7 @@ namespace Lanrovan.Controls
 						}
 						else 
 						{
-							e.Action = SaveChangesAction.Discard;
+							e.Action = SaveChangesAction.Cancel;
 						}
 					}
 				} 
@@ -2833,8 +2835,8 @@ namespace Lanrovan.Controls
 		{
 			if (sessionModified) 
 			{
-				this.ValidateRule(editControl1.Lines, hUser, hCube, true);
-				sessionModified = false;
+				if (this.ValidateRule(editControl1.Lines, hUser, hCube, true))
+					sessionModified = false;
 			}
 		}
 

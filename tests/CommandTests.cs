@@ -396,19 +396,25 @@ namespace Lanrovan.Controls.Tests
 			Assert.Contains("The rule was not saved. Exit anyway?", Ui.Texts);
 			Assert.Equal(Rule.Split('\n'), File.ReadAllLines(Path.Combine(Server.Folder, "Forecast.rux")));
 
-			// Closing the window: Cancel keeps it open.
+			// Closing the window: Cancel keeps it open, and so does a failed save (Ctrl+S, then Yes)
+			// whose question to exit anyway is answered No; No closes it.
 			save = DialogResult.Cancel;
 			Ui.Run(() =>
 			{
 				TM1RuleEditor editor = Server.Open("Forecast", Rule);
-				Server.Text(editor).InsertText(1, 1, "#");
+				Server.Text(editor).InsertText(1, 1, "['Units' = N: 2;\n");
+				EditorTests.Key(editor, Keys.Control | Keys.S);
+				editor.Close();
+				Assert.True(editor.Visible);
+				save = DialogResult.Yes;
 				editor.Close();
 				Assert.True(editor.Visible);
 				save = DialogResult.No;
 				editor.Close();
 				Assert.True(editor.IsDisposed);
 			}, respond);
-			Assert.Equal(new string[] { "The rule has changed. Save the changes?", "The rule has changed. Save the changes?" }, Ui.Texts);
+			Assert.Equal(new string[] { "The rule has changed. Save the changes?", "The rule has changed. Save the changes?", "The rule was not saved. Exit anyway?",
+				"The rule has changed. Save the changes?" }, Ui.Texts.FindAll(t => !t.Contains("Error on line 1")));
 		}
 
 		[Fact]

@@ -183,20 +183,28 @@ namespace Lanrovan.Controls.Tests
 			args.Add(new TM1FunctionArgument("SerialDate", "", "", "number", "", "A serial date number.", ""));
 			args.Add(new TM1FunctionArgument("ReturnFourDigitYear", "", "", "boolean", "optional-boolean", "1 for a four-digit year.", ""));
 			TM1Function date = new TM1Function("DATE", "", "", "", "", "", "DATE(SerialDate, ReturnFourDigitYear)", "", args);
-			string inserted = Ui.Run(() =>
+			// A lone flag left blank gives empty brackets.
+			TM1Function today = new TM1Function("TODAY", "", "", "", "", "", "TODAY(ReturnFourDigitYear)", "", args.GetRange(1, 1));
+			foreach (TM1Function function in new TM1Function[] { date, today })
 			{
-				using (FunctionArguments fa = new FunctionArguments(Server.Admin, Tm1ApiDef.TM1SystemServerHandleW(Server.Admin, "Planning"), "Planning", ""))
+				string inserted = Ui.Run(() =>
 				{
-					fa.SetTM1Function(date);
-					fa.ShowDialog();
-					return fa.ReturnString;
-				}
-			}, f =>
-			{
-				Ui.Find<TextBox>(f, "arg_0").Text = "366";
-				Ui.Find<Button>(f, "btnOk").PerformClick();
-			});
-			Assert.Equal("DATE(366)", inserted);
+					using (FunctionArguments fa = new FunctionArguments(Server.Admin, Tm1ApiDef.TM1SystemServerHandleW(Server.Admin, "Planning"), "Planning", ""))
+					{
+						fa.SetTM1Function(function);
+						fa.ShowDialog();
+						return fa.ReturnString;
+					}
+				}, f =>
+				{
+					if (function == date)
+					{
+						Ui.Find<TextBox>(f, "arg_0").Text = "366";
+					}
+					Ui.Find<Button>(f, "btnOk").PerformClick();
+				});
+				Assert.Equal(function == date ? "DATE(366)" : "TODAY()", inserted);
+			}
 		}
 
 		[Fact]

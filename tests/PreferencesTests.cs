@@ -44,6 +44,7 @@ namespace Lanrovan.Controls.Tests
 				Ui.Find<ColorPickerButton>(f, "colorText").PerformClick();
 				Ui.Find<CheckBox>(f, "bold").Checked = true;
 				Ui.Find<ComboBox>(f, "cbxUnderStyle").SelectedItem = "Dotted";
+				Ui.Find<ComboBox>(f, "cbxUnderlineColor").SelectedItem = "OliveGreen";
 				previewed = Ui.Find<LabelEx>(f, "lblDemoBox").SelectionUnderlineStyle;
 				Ui.Press(f, result);
 			});
@@ -119,13 +120,13 @@ namespace Lanrovan.Controls.Tests
 					}
 					Ui.Find<ListBox>(f, "lbxFormats").SelectedItem = "Comments";
 					shown = Ui.Find<ColorPickerButton>(f, "colorText").BackColor.Name + " " + Ui.Find<CheckBox>(f, "bold").Checked
-						+ " " + Ui.Find<ComboBox>(f, "cbxUnderStyle").Text + " " + Ui.Find<LabelEx>(f, "lblDemoBox").SelectionUnderlineStyle;
+						+ " " + Ui.Find<ComboBox>(f, "cbxUnderStyle").Text + " " + Ui.Find<ComboBox>(f, "cbxUnderlineColor").Text + " " + Ui.Find<LabelEx>(f, "lblDemoBox").SelectionUnderlineStyle;
 					PressF1(Ui.Find<ListBox>(f, "lbxFormats"));
 					browsed = Server.Browsed();
 					Ui.Press(f, DialogResult.Cancel);
 				});
 				Assert.Equal(new string[] { "Preferences", "Color", "Preferences" }, Ui.Texts.ToArray());
-				Assert.Equal("Teal True Dotted Dotted", shown);
+				Assert.Equal("Teal True Dotted OliveGreen Dotted", shown);
 				Assert.EndsWith("/webcontent/documentation/en/c_ruleseditor_n90143.html", browsed);
 			}
 			finally
