@@ -171,7 +171,7 @@ namespace Lanrovan.Controls
       }
       catch (Exception Ex)
       {
-        Tm1ApiDef.Logger("Error converting localization string: " + Ex.Message, 2);
+        Tm1ApiDef.Logger("Error converting localization string: " + Ex.Message, Tm1ApiFuncs.LOG_WARN);
       }
       return mTwoLetters.Trim().ToLower();
     }
@@ -262,7 +262,7 @@ namespace Lanrovan.Controls
       }
       catch (Exception Ex)
       {
-        Tm1ApiDef.Logger("Error setting culture: " + Ex.Message, 2);
+        Tm1ApiDef.Logger("Error setting culture: " + Ex.Message, Tm1ApiFuncs.LOG_WARN);
       }
     }
 
@@ -327,7 +327,7 @@ namespace Lanrovan.Controls
       }
       catch (Exception Ex)
       {
-        Tm1ApiDef.Logger("Error saving options: " + Ex.Message, 2);
+        Tm1ApiDef.Logger("Error saving options: " + Ex.Message, Tm1ApiFuncs.LOG_WARN);
       }
     }
 

@@ -203,9 +203,9 @@ namespace Lanrovan.Controls
     {
         private string logName = "Application";
         private string logSource = "TM1RuleEdit";
-        private const int LOG_TRACE = 4;
-        private const int LOG_WARN  = 2;
-        private const int LOG_ERROR = 1;
+        public const int LOG_TRACE = 4;
+        public const int LOG_WARN  = 2;
+        public const int LOG_ERROR = 1;
 
         System.Diagnostics.EventLog evt;
 

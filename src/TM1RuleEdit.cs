@@ -186,11 +186,11 @@ namespace Lanrovan.Controls
 				cubeList = Tm1ApiDef.GetCubeNames(hServer, hUser);
 				if ( cubeList != null)
 				{
-					Tm1ApiDef.Logger("cubeList size on return: " + cubeList.Count, 4);				
+					Tm1ApiDef.Logger("cubeList size on return: " + cubeList.Count, Tm1ApiFuncs.LOG_TRACE);				
 				}
 				else
 				{
-					Tm1ApiDef.Logger("cubeList is null on return", 4);
+					Tm1ApiDef.Logger("cubeList is null on return", Tm1ApiFuncs.LOG_TRACE);
 				}
 			}
 		}
@@ -255,7 +255,7 @@ namespace Lanrovan.Controls
 
                     }
                 }
-                Tm1ApiDef.Logger("Set cube name", 4);
+                Tm1ApiDef.Logger("Set cube name", Tm1ApiFuncs.LOG_TRACE);
                 InitializeAutoBackup();
             }
         } 
@@ -389,7 +389,7 @@ namespace Lanrovan.Controls
 					}
 					catch (Exception e2)
 					{
-						Tm1ApiDef.Logger("Error setting culture: " + e2.Message, 2);
+						Tm1ApiDef.Logger("Error setting culture: " + e2.Message, Tm1ApiFuncs.LOG_WARN);
 					}
 					
 				}
@@ -418,7 +418,7 @@ namespace Lanrovan.Controls
 			}
 			catch ( Exception e)
 			{
-				Tm1ApiDef.Logger("Resource mgr error: " + e.Message, 1);
+				Tm1ApiDef.Logger("Resource mgr error: " + e.Message, Tm1ApiFuncs.LOG_ERROR);
 			}
 
 			/*
@@ -501,7 +501,7 @@ namespace Lanrovan.Controls
 				} 
 				catch ( Exception e ) 
 				{
-					Tm1ApiDef.Logger("config load error: " + e.Message, 1);
+					Tm1ApiDef.Logger("config load error: " + e.Message, Tm1ApiFuncs.LOG_ERROR);
 				}
 
 				// rdl must exist before the first completion, prompt or tooltip event, because
@@ -635,7 +635,7 @@ namespace Lanrovan.Controls
 			string strTemp2 = "";
 			char [] delim;
 
-			Tm1ApiDef.Logger("ValidateRule hUser: " + hUser + ", hCube: " + hCube, 4);
+			Tm1ApiDef.Logger("ValidateRule hUser: " + hUser + ", hCube: " + hCube, Tm1ApiFuncs.LOG_TRACE);
 			
 			delim = new char[] {'\n', '\t', '\r', ' '};
 			
@@ -647,7 +647,7 @@ namespace Lanrovan.Controls
 			if ( pool_handle <= 0)
 			{
 				System.Windows.Forms.MessageBox.Show(resMgr.GetString("ERROR_POOL_RULE_VALIDATE"));
-				Tm1ApiDef.Logger("Save/ValidateRule: failed to get pool", 4);
+				Tm1ApiDef.Logger("Save/ValidateRule: failed to get pool", Tm1ApiFuncs.LOG_TRACE);
 				editControl1.Cursor = System.Windows.Forms.Cursors.Default;
 				return false;
 			}
@@ -680,7 +680,7 @@ namespace Lanrovan.Controls
 				}
 				return false;
 			}
-			Tm1ApiDef.Logger("ValidateRule hRule: " + hRule, 4);
+			Tm1ApiDef.Logger("ValidateRule hRule: " + hRule, Tm1ApiFuncs.LOG_TRACE);
 			
 			/* Load rule 'hRule' with text.  Lines longer than
 			 * ErrorBufLength are split into several lines.
@@ -731,18 +731,18 @@ namespace Lanrovan.Controls
 				}
 			}
 			
-			Tm1ApiDef.Logger("ValidateRule done with lines", 4);
+			Tm1ApiDef.Logger("ValidateRule done with lines", Tm1ApiFuncs.LOG_TRACE);
 
 			/* Check the syntax of the rule.
 			 */
 			hResult = Tm1ApiDef.TM1RuleCheck(pool_handle, hRule);
-            Tm1ApiDef.Logger("ValidateRule returned from TM1RuleCheck", 4);
+            Tm1ApiDef.Logger("ValidateRule returned from TM1RuleCheck", Tm1ApiFuncs.LOG_TRACE);
 
 			// Only a result of exactly 1 counts as valid. Any other result takes the error branch,
 			// which sets errorInRule, shows the failing line if the server reports one, and
 			// returns false.
 			int isValidRule = Tm1ApiDef.TM1ValBoolGet(hUser, hResult);
-			Tm1ApiDef.Logger("ValidateRule returned from TM1ValBoolGet", 4);
+			Tm1ApiDef.Logger("ValidateRule returned from TM1ValBoolGet", Tm1ApiFuncs.LOG_TRACE);
 
 			/* Either print the result or an error.
 			 */
@@ -750,7 +750,7 @@ namespace Lanrovan.Controls
 			{
 				try
 				{
-					Tm1ApiDef.Logger("ValidateRule in error handler getting error line", 4);
+					Tm1ApiDef.Logger("ValidateRule in error handler getting error line", Tm1ApiFuncs.LOG_TRACE);
 					errorInRule = true;
 					// The failing line and the message are read as properties of hRule. The dialog
 					// is only shown when the line comes back as an index value; otherwise only a
@@ -760,7 +760,7 @@ namespace Lanrovan.Controls
 					if (Tm1ApiDef.TM1ValTypeIndex() == Tm1ApiDef.TM1ValType(hUser, lineNum2))
 					{
 						lineNum = Tm1ApiDef.TM1ValIndexGet(hUser, lineNum2);
-						Tm1ApiDef.Logger("ValidateRule lineNum returned is: " + lineNum, 4);
+						Tm1ApiDef.Logger("ValidateRule lineNum returned is: " + lineNum, Tm1ApiFuncs.LOG_TRACE);
 
 						if (Tm1ApiDef.TM1ValTypeIsString(hUser, hErrorString))
 						{
@@ -779,12 +779,12 @@ namespace Lanrovan.Controls
 					}
 					else
 					{
-						Tm1ApiDef.Logger("ValidateRule error getting error line", 1);
+						Tm1ApiDef.Logger("ValidateRule error getting error line", Tm1ApiFuncs.LOG_ERROR);
 					}
 				}
 				catch(Exception ex)
 				{
-					Tm1ApiDef.Logger("ValidateRule Error: " + ex.Message, 1);
+					Tm1ApiDef.Logger("ValidateRule Error: " + ex.Message, Tm1ApiFuncs.LOG_ERROR);
 				}
 				editControl1.StatusBarSettings.TextPanel.Panel.Text = resMgr.GetString("LABEL_RULE_INVALID");
 				Tm1ApiDef.TM1ValPoolDestroy(pool_handle);
@@ -793,7 +793,7 @@ namespace Lanrovan.Controls
 			else 
 			{
 				errorInRule = false;
-				Tm1ApiDef.Logger("ValidateRule: Validated", 4);
+				Tm1ApiDef.Logger("ValidateRule: Validated", Tm1ApiFuncs.LOG_TRACE);
 			}
 			bool retval = true;
 			editControl1.StatusBarSettings.TextPanel.Panel.Text = resMgr.GetString("LABEL_RULE_OK");
@@ -804,7 +804,7 @@ namespace Lanrovan.Controls
 			
 				editControl1.StatusBarSettings.TextPanel.Panel.Text = resMgr.GetString("LABEL_SAVING_RULE");
 				editControl1.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-				Tm1ApiDef.Logger("Attach Rule: Starting", 4);
+				Tm1ApiDef.Logger("Attach Rule: Starting", Tm1ApiFuncs.LOG_TRACE);
 
                 string errMsg = "";
 				/* Attach the rule to the cube.
@@ -815,20 +815,20 @@ namespace Lanrovan.Controls
 				{
 					/* Error */
 					editControl1.Cursor = System.Windows.Forms.Cursors.Default;
-					Tm1ApiDef.Logger("Attach Rule: Error", 4);
+					Tm1ApiDef.Logger("Attach Rule: Error", Tm1ApiFuncs.LOG_TRACE);
 					retval = false;
 					// Missing admin rights get their own message. Every other attach error gets
 					// the generic attach message.
 					if (Tm1ApiDef.TM1ValIndexGet(hUser, x) == Tm1ApiDef.TM1ErrorObjectSecurityNoAdminRights())
 					{
-						Tm1ApiDef.Logger("No rights to save", 4);
+						Tm1ApiDef.Logger("No rights to save", Tm1ApiFuncs.LOG_TRACE);
 						errMsg = resMgr.GetString("ERROR_CLIENT_NO_ADMIN_RIGHTS");
 						System.Windows.Forms.MessageBox.Show(errMsg, resMgr.GetString("LABEL_RULE_SAVE_ERROR"), System.Windows.Forms.MessageBoxButtons.OK, 
 							System.Windows.Forms.MessageBoxIcon.Error);
 					}
 					else
 					{
-						Tm1ApiDef.Logger(resMgr.GetString("LABEL_ERROR_ATTACHING_RULE"), 4);
+						Tm1ApiDef.Logger(resMgr.GetString("LABEL_ERROR_ATTACHING_RULE"), Tm1ApiFuncs.LOG_TRACE);
 						errMsg = resMgr.GetString("ERROR_RULE_ATTACH_FAILED");
 						System.Windows.Forms.MessageBox.Show(errMsg, resMgr.GetString("LABEL_RULE_SAVE_ERROR"), System.Windows.Forms.MessageBoxButtons.OK,
 							System.Windows.Forms.MessageBoxIcon.Error);
@@ -844,7 +844,7 @@ namespace Lanrovan.Controls
 					{
 						retval = false;
 					}
-					Tm1ApiDef.Logger("AttachRule: no error", 4);
+					Tm1ApiDef.Logger("AttachRule: no error", Tm1ApiFuncs.LOG_TRACE);
 					editControl1.FlushChanges();
 					sessionModified = false;
 					editControl1.StatusBarSettings.TextPanel.Panel.Text = resMgr.GetString("LABEL_RULE_SAVED");
@@ -879,13 +879,13 @@ namespace Lanrovan.Controls
 				}
 				catch (Exception e)
 				{
-					Tm1ApiDef.Logger("Error updating excel's worksheet:" + e.Message, 1);	
+					Tm1ApiDef.Logger("Error updating excel's worksheet:" + e.Message, Tm1ApiFuncs.LOG_ERROR);	
 				}
 				}
 			}
 			catch (Exception e)
 			{
-				Tm1ApiDef.Logger("Error updating rule information: " + e.Message, 1);
+				Tm1ApiDef.Logger("Error updating rule information: " + e.Message, Tm1ApiFuncs.LOG_ERROR);
 			}
 			return true;
 		}
@@ -1051,7 +1051,7 @@ namespace Lanrovan.Controls
 			}
 			catch ( Exception e)
 			{
-				Tm1ApiDef.Logger("Unknown merge error with user config. " + e.Message, 1 );
+				Tm1ApiDef.Logger("Unknown merge error with user config. " + e.Message, Tm1ApiFuncs.LOG_ERROR);
 			}
 		}
 		/// <summary>
@@ -1533,7 +1533,7 @@ namespace Lanrovan.Controls
 					}
 					catch (Exception exept)
 					{
-						Tm1ApiDef.Logger("Paste Error: " + exept.Message, 2); 
+						Tm1ApiDef.Logger("Paste Error: " + exept.Message, Tm1ApiFuncs.LOG_WARN); 
 					}
 					break;
 				case "Delete":
@@ -1750,7 +1750,7 @@ namespace Lanrovan.Controls
 					}
 					catch (Exception exept)
 					{
-						Tm1ApiDef.Logger("Paste Error: " + exept.Message, 1);
+						Tm1ApiDef.Logger("Paste Error: " + exept.Message, Tm1ApiFuncs.LOG_ERROR);
 					}
 					break;
 				case "Clear":
@@ -1775,7 +1775,7 @@ namespace Lanrovan.Controls
 					}
 					catch (Exception exept)
 					{
-						Tm1ApiDef.Logger("Delete Error: " + exept.Message, 1);
+						Tm1ApiDef.Logger("Delete Error: " + exept.Message, Tm1ApiFuncs.LOG_ERROR);
 					}
 					break;
 				case "Delete All":
@@ -1999,7 +1999,7 @@ namespace Lanrovan.Controls
 				editControl1.ApplyConfiguration("TM1Rule");
 
 			} catch (Exception e) {
-				Tm1ApiDef.Logger("Error loading formats xml file:" + e.Message, 1);
+				Tm1ApiDef.Logger("Error loading formats xml file:" + e.Message, Tm1ApiFuncs.LOG_ERROR);
 			}
 		}
 		private void ValidateText()
@@ -2027,7 +2027,7 @@ namespace Lanrovan.Controls
 				editControl1.SaveFile(autoBackupFilePath);
 			} catch ( Exception) 
 			{
-                Tm1ApiDef.Logger("TM1 Rule Editor: Backup file not saved", 2);
+                Tm1ApiDef.Logger("TM1 Rule Editor: Backup file not saved", Tm1ApiFuncs.LOG_WARN);
 			}
 		}
 	
@@ -2162,7 +2162,7 @@ namespace Lanrovan.Controls
 				}
 			}
 			catch (Exception ex)
-			{ Tm1ApiDef.Logger("Inline syntax error: " + ex.Message, 1); } 
+			{ Tm1ApiDef.Logger("Inline syntax error: " + ex.Message, Tm1ApiFuncs.LOG_ERROR); } 
 		}
 		/// <summary>
 		/// True from the moment a list item is inserted until the next key or list opening, so
@@ -2231,7 +2231,7 @@ namespace Lanrovan.Controls
 			}
 			catch (Exception ex)
 			{
-				Tm1ApiDef.Logger("ContextChoiceBeforeOpen handler error: " + ex.Message, 4);
+				Tm1ApiDef.Logger("ContextChoiceBeforeOpen handler error: " + ex.Message, Tm1ApiFuncs.LOG_TRACE);
 				e.Cancel = true;
 			}
 		}
@@ -2290,7 +2290,7 @@ namespace Lanrovan.Controls
 			} 
 			catch (Exception ex)
 			{ 
-				Tm1ApiDef.Logger("Can't find lexem to match: " + ex.Message,2); 
+				Tm1ApiDef.Logger("Can't find lexem to match: " + ex.Message, Tm1ApiFuncs.LOG_WARN); 
 			}
 		}
 		private void editControl1_ContextPromptSelectionChanged(Syncfusion.Windows.Forms.Edit.Forms.Popup.ContextPrompt sender, Syncfusion.Windows.Forms.Edit.ContextPromptSelectionChangedEventArgs e)
@@ -2569,7 +2569,7 @@ namespace Lanrovan.Controls
 								} 
 								catch (Exception) 
 								{ 
-									Tm1ApiDef.Logger("Matching lexem issue, continuing", 2); 
+									Tm1ApiDef.Logger("Matching lexem issue, continuing", Tm1ApiFuncs.LOG_WARN); 
 								}
 							}
 						} catch (Exception)
@@ -2757,7 +2757,7 @@ namespace Lanrovan.Controls
 			}
 			catch (Exception exept)
 			{
-				Tm1ApiDef.Logger("Redo Error: " + exept.Message, 2);
+				Tm1ApiDef.Logger("Redo Error: " + exept.Message, Tm1ApiFuncs.LOG_WARN);
 			}
 		}
 		private void Command_Undo()
@@ -2795,7 +2795,7 @@ namespace Lanrovan.Controls
 			}
 			catch (Exception exept)
 			{
-				Tm1ApiDef.Logger("Paste Error: " + exept.Message, 2);
+				Tm1ApiDef.Logger("Paste Error: " + exept.Message, Tm1ApiFuncs.LOG_WARN);
 			}
 		}
 
@@ -2822,10 +2822,10 @@ namespace Lanrovan.Controls
 				} 				
 			} catch (System.IO.IOException eiox) 
 			{
-				Tm1ApiDef.Logger("Shutdown reported iox: " + eiox.Message, 2);
+				Tm1ApiDef.Logger("Shutdown reported iox: " + eiox.Message, Tm1ApiFuncs.LOG_WARN);
 			} catch (Exception ex) 
 			{
-				Tm1ApiDef.Logger("Shudown reported ex: " + ex.Message, 2);
+				Tm1ApiDef.Logger("Shudown reported ex: " + ex.Message, Tm1ApiFuncs.LOG_WARN);
 			}
 		}
 		/// <summary>
@@ -3073,7 +3073,7 @@ namespace Lanrovan.Controls
 				} 
 				catch (Exception ex) 
 				{
-					Tm1ApiDef.Logger("Error trying to show tooltip: " + ex.Message,1);
+					Tm1ApiDef.Logger("Error trying to show tooltip: " + ex.Message, Tm1ApiFuncs.LOG_ERROR);
 				}
 			}
 		}
@@ -3383,7 +3383,7 @@ namespace Lanrovan.Controls
 									dimtemp = dimtemp.Substring(0,dimtemp.Length-1);
 								}
 								listOfNames = Tm1ApiDef.GetAttributes(this.hUser, this.hServer, dimtemp, at);
-								Tm1ApiDef.Logger("dimtemp : " +dimtemp, 4);
+								Tm1ApiDef.Logger("dimtemp : " +dimtemp, Tm1ApiFuncs.LOG_TRACE);
 								if ( listOfNames.Count > 0) 
 								{
 									controller.UseAutocomplete = false;
@@ -3450,7 +3450,7 @@ namespace Lanrovan.Controls
 			}
 			catch (Exception e)
 			{
-				Tm1ApiDef.Logger("ContextChoiceOpen Error: " + e.Message, 1);
+				Tm1ApiDef.Logger("ContextChoiceOpen Error: " + e.Message, Tm1ApiFuncs.LOG_ERROR);
 			}
 			if ( null != controller && controller.Items.Count == 0 ) 
 			{
@@ -3469,7 +3469,7 @@ namespace Lanrovan.Controls
 			}
 			catch (Exception e)
 			{
-				Tm1ApiDef.Logger("ContextChoiceClose: " + e.Message, 1);
+				Tm1ApiDef.Logger("ContextChoiceClose: " + e.Message, Tm1ApiFuncs.LOG_ERROR);
 			}
 		}
 
