@@ -347,7 +347,7 @@ namespace Lanrovan.Controls
 				argList[argPos] = ssName;
 				foreach(Control curCt in this.groupBoxArgs.Controls)
 				{
-					if(curCt.Name == "arg_" + ((int)argPos).ToString())
+					if(curCt.Name == "arg_" + argPos.ToString())
 					{
 						// Setting Text raises cb_TextChanged, which also stores the value in
 						// argList.
@@ -662,7 +662,7 @@ namespace Lanrovan.Controls
 
 				foreach(Control curCt in this.groupBoxArgs.Controls)
 				{
-					if(curCt.Name == "arg_" + ((int)attrArg).ToString())
+					if(curCt.Name == "arg_" + attrArg.ToString())
 					{
 						(curCt as ComboBox).Items.Clear();
 						StringCollection arrList = Tm1ApiDef.GetAttributes(this._hUser, this._hServer, selectedDim, attrType);

@@ -955,7 +955,7 @@ namespace Lanrovan.Controls
 							string localized = rm.GetString(child.Text);
 							if (localized != null)
 							{
-								((System.Windows.Forms.Label)child).Text = localized;
+								child.Text = localized;
 							}
 						}
 					}
@@ -1346,8 +1346,8 @@ namespace Lanrovan.Controls
 		{
 			try 
 			{
-				((BarItem)fileMenu).Text				= resMgr.GetString("MENU_FILE");
-				((BarItem)fileMenu).Tooltip				= resMgr.GetString("LABEL_FILEMENU_TOOLTIP");
+				fileMenu.Text				= resMgr.GetString("MENU_FILE");
+				fileMenu.Tooltip				= resMgr.GetString("LABEL_FILEMENU_TOOLTIP");
 				fileExit.Text							= resMgr.GetString("MENU_FILE_EXIT");
 				fileExit.Tooltip						= resMgr.GetString("LABEL_FILEMENU_EXIT_TOOLTIP");
 				fileImport.Text							= resMgr.GetString("MENU_FILE_IMPORT");
@@ -1363,8 +1363,8 @@ namespace Lanrovan.Controls
 				fileValidate.Text						= resMgr.GetString("MENU_FILE_CHECK_SYNTAX");
 				fileValidate.Tooltip					= resMgr.GetString("LABEL_FILEMENU_CHECKSYNTAX_TOOLTIP");
 				
-				((BarItem)editMenu).Text				= resMgr.GetString("MENU_EDIT");
-				((BarItem)editMenu).Tooltip				= resMgr.GetString("LABEL_EDITMENU_TOOLTIP");
+				editMenu.Text				= resMgr.GetString("MENU_EDIT");
+				editMenu.Tooltip				= resMgr.GetString("LABEL_EDITMENU_TOOLTIP");
 
 				editUndo.Text							= resMgr.GetString("MENU_EDIT_UNDO");
 				editUndo.Tooltip							= resMgr.GetString("LABEL_EDITMENU_UNDO_TOOLTIP");
@@ -1405,8 +1405,8 @@ namespace Lanrovan.Controls
 				editGoto.Text							= resMgr.GetString("MENU_EDIT_GOTO");
 				editGoto.Tooltip							= resMgr.GetString("LABEL_EDITMENU_GOTO_TOOLTIP");
 				
-				((BarItem)viewMenu).Text				= resMgr.GetString("MENU_VIEW");
-				((BarItem)viewMenu).Tooltip				= resMgr.GetString("LABEL_VIEWMENU_TOOLTIP");
+				viewMenu.Text				= resMgr.GetString("MENU_VIEW");
+				viewMenu.Tooltip				= resMgr.GetString("LABEL_VIEWMENU_TOOLTIP");
 				viewWrap.Text								= resMgr.GetString("MENU_VIEW_WORDWRAP");
 				viewWrap.Tooltip							= resMgr.GetString("LABEL_VIEWMENU_WORDWRAP_TOOLTIP");
 				viewLineNumbers.Text						= resMgr.GetString("MENU_VIEW_LINE_NUMBERS");
@@ -1422,29 +1422,29 @@ namespace Lanrovan.Controls
 				viewControlObjects.Text			= resMgr.GetString("MENU_VIEW_CONTROL_OBJECTS");
 				viewControlObjects.Tooltip		= resMgr.GetString("LABEL_VIEWMENU_CONTROL_OBJECTS_TOOLTIP");
 				
-				((BarItem)viewAutoIndentParent).Text = resMgr.GetString("MENU_VIEW_AUTO_INDENT");
-				((BarItem)viewAutoIndentParent).Tooltip		= resMgr.GetString("LABEL_VIEWMENU_AUTOINDENT_PARENT_TOOLTIP");
+				viewAutoIndentParent.Text = resMgr.GetString("MENU_VIEW_AUTO_INDENT");
+				viewAutoIndentParent.Tooltip		= resMgr.GetString("LABEL_VIEWMENU_AUTOINDENT_PARENT_TOOLTIP");
 				viewExpandAll.Text							= resMgr.GetString("MENU_VIEW_EXPAND_ALL_REGIONS");
 				viewExpandAll.Tooltip						= resMgr.GetString("LABEL_VIEWMENU_EXPAND_ALL_TOOLTIP");
 				viewCollapseAll.Text						= resMgr.GetString("MENU_VIEW_COLLAPSE_ALL_REGIONS");
 				viewCollapseAll.Tooltip						= resMgr.GetString("LABEL_VIEWMENU_COLLAPSE_ALL_TOOLTIP");
 				
-				((BarItem)insertMenu).Text				= resMgr.GetString("MENU_INSERT");
-				((BarItem)insertMenu).Tooltip				= resMgr.GetString("LABEL_INSERTMENU_TOOLTIP");
+				insertMenu.Text				= resMgr.GetString("MENU_INSERT");
+				insertMenu.Tooltip				= resMgr.GetString("LABEL_INSERTMENU_TOOLTIP");
 				insertFunction.Text						= resMgr.GetString("MENU_INSERT_FUNCTION");
 				insertFunction.Tooltip					= resMgr.GetString("LABEL_INSERTMENU_FUNCTION_TOOLTIP");
 				insertCubeRef.Text						= resMgr.GetString("MENU_INSERT_CUBE_REFERENCE");
 				insertCubeRef.Tooltip					= resMgr.GetString("LABEL_INSERTMENU_CUBEREF_TOOLTIP");				
 				
-				((BarItem)toolsMenu).Text				= resMgr.GetString("MENU_TOOLS");	
-				((BarItem)toolsMenu).Tooltip				= resMgr.GetString("LABEL_TOOLSMENU_TOOLTIP");	
+				toolsMenu.Text				= resMgr.GetString("MENU_TOOLS");	
+				toolsMenu.Tooltip				= resMgr.GetString("LABEL_TOOLSMENU_TOOLTIP");	
 				toolsOptions.Text						= resMgr.GetString("MENU_TOOLS_OPTIONS");			
 				toolsOptions.Tooltip					= resMgr.GetString("LABEL_TOOLSMENU_OPTIONS_TOOLTIP");			
 				toolsPreferences.Text					= resMgr.GetString("MENU_TOOLS_PREFERENCES");	
 				toolsPreferences.Tooltip				= resMgr.GetString("LABEL_TOOLSMENU_PREFERENCES_TOOLTIP");	
 				
-				((BarItem)helpMenu).Text				= resMgr.GetString("MENU_HELP");	
-				((BarItem)helpMenu).Tooltip				= resMgr.GetString("LABEL_HELPMENU_TOOLTIP");	
+				helpMenu.Text				= resMgr.GetString("MENU_HELP");	
+				helpMenu.Tooltip				= resMgr.GetString("LABEL_HELPMENU_TOOLTIP");	
 				helpRules.Text							= resMgr.GetString("MENU_HELP_RULES_EDITOR");	
 				helpRules.Tooltip						= resMgr.GetString("LABEL_HELPMENU_RULES_TOOLTIP");	
 				helpFunctions.Text						= resMgr.GetString("MENU_HELP_RULES_FUNCTIONS");	
