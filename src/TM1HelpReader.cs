@@ -81,7 +81,6 @@ namespace Lanrovan.Controls
 			XmlNode Table;
 			int RowNum = 1;
 			int TableRowNum = 0;
-            string test = "";
 
             // Any exception while walking the document, for example a missing ArgumentName cell
             // giving a null node, ends parsing silently and returns the functions collected so
@@ -93,8 +92,7 @@ namespace Lanrovan.Controls
                 // same function.
                 foreach (XmlNode node in root.ChildNodes)
 			    {
-				    test = node.Name;
-				    switch (test)
+				    switch (node.Name)
 				    {
 					    case "FM-FunctionName":
 						    Name = node.InnerText.Trim();

@@ -861,7 +861,6 @@ namespace Lanrovan.Controls
 		/// </summary>
 		private bool UpdateRuleInfo()
 		{
-			string database = _cubeName;
 			if (this.hServer <= 0)
 				return false;
 			if (this._cubeName == "")
@@ -870,12 +869,12 @@ namespace Lanrovan.Controls
 			}
 			try
 			{
-				Tm1ApiDef.UpdateOrionRuleChanged(database,this.ServerName);
+				Tm1ApiDef.UpdateOrionRuleChanged(_cubeName,this.ServerName);
 				if ( !standAlone)
 				{
 				try
 				{
-					Tm1ApiDef.UpdateExcelRuleChanged(database,this.ServerName);	
+					Tm1ApiDef.UpdateExcelRuleChanged(_cubeName,this.ServerName);	
 				}
 				catch (Exception e)
 				{
@@ -1062,12 +1061,10 @@ namespace Lanrovan.Controls
 		{
 			if (node == null)
 				return;
-			string current = "";
 			XmlNodeList l =  node.ChildNodes;
 			foreach(XmlNode n in l)
 			{
-				current = n.Name; 
-				switch ( current)
+				switch (n.Name)
 				{
 						//preferences dialog info
 				case "wordwrap":
@@ -2108,8 +2105,7 @@ namespace Lanrovan.Controls
 				
 				foreach (FormatManager manager in editControl1.Languages) 
 				{
-					string ss = manager.ToString();
-					if (ss.Trim() == "TM1Rule") 
+					if (manager.ToString().Trim() == "TM1Rule") 
 					{
 						temp = manager["Errors"] as Format;
 						if (temp.XmlFont.ToLower().IndexOf("underline") > 0)
@@ -2237,9 +2233,7 @@ namespace Lanrovan.Controls
 		}
 		
 		private void editControl1_ContextChoiceItemSelected(Syncfusion.Windows.Forms.Edit.Interfaces.IContextChoiceController sender, Syncfusion.Windows.Forms.Edit.ContextChoiceItemSelectedEventArgs e)
-		{			
-			string currentWord = editControl1.GetCurrentWord();
-			bool controllerVisible = editControl1.ContextChoiceController.IsVisible;
+		{
 		}
 		
 		/// <summary>
@@ -3219,7 +3213,6 @@ namespace Lanrovan.Controls
 					if ( ']' == p) 
 					{
 						controller.UseAutocomplete = false;
-						controller.UseAutocomplete = false;
 						// These qualifiers are inserted as they stand ("insert" mode), without
 						// replacing the current word.
 						string [] temp = { " = " , " => " , " = C: " , " = N: " , " = S: " };
@@ -3250,7 +3243,6 @@ namespace Lanrovan.Controls
 					specialMode = "bracket";
 					controller.UseAutocomplete = false;
 					list = Tm1ApiDef.GetDims(this.CubeName, this.hUser, this.ServerHandle);
-					controller.UseAutocomplete = false;
 					foreach(string d in list)
 					{
 						if (showControlObjects || d[0] != '}') 
