@@ -347,7 +347,7 @@ namespace Lanrovan.Controls
 			this.lblUnderStyle.Size = new System.Drawing.Size(88, 16);
 			this.lblUnderStyle.TabIndex = 8;
 			this.lblUnderStyle.Text = "Underline Style:";
-			this.lblUnderStyle.Click += new System.EventHandler(this.label7_Click);
+			this.lblUnderStyle.Click += new System.EventHandler(this.lblUnderStyle_Click);
 			// 
 			// panel1
 			// 
@@ -535,7 +535,7 @@ namespace Lanrovan.Controls
 		}
 		#endregion
 
-		private void label7_Click(object sender, System.EventArgs e)
+		private void lblUnderStyle_Click(object sender, System.EventArgs e)
 		{
 		
 		}

@@ -287,8 +287,8 @@ namespace Lanrovan.Controls
         }
 		private System.Windows.Forms.ImageList imageList1;
 		private System.Resources.ResourceManager resMgr;
-		private System.Windows.Forms.Timer timer2;
-		private System.Windows.Forms.Timer timer3;
+		private System.Windows.Forms.Timer subsetEditorTimer;
+		private System.Windows.Forms.Timer dimensionCheckTimer;
 		private System.Windows.Forms.Timer timerAutoSave;
 		private StringCollection dimList;
 		/// <summary>
@@ -409,7 +409,7 @@ namespace Lanrovan.Controls
 			// autoBackupMinutes further down does not change this interval; only UpdateSettings
 			// sets it again, from the preferences file.
 			timerAutoSave.Interval = 1000 * 60 * autoBackupMinutes; //minutes
-			timer3.Interval = 1000;				/* 1 sec */
+			dimensionCheckTimer.Interval = 1000;				/* 1 sec */
 
 			//Load localization resources for MAIN Menu items
 			try
@@ -629,8 +629,8 @@ namespace Lanrovan.Controls
 			int tmpHandle;
 			int len, lineNum2, count;
 			int r;
-			string strTime = "";
-			string strTime2 = "";
+			string strError = "";
+			string strErrorMessage = "";
 			string strTemp = "";
 			string strTemp2 = "";
 			char [] delim;
@@ -767,14 +767,14 @@ namespace Lanrovan.Controls
 							// The string is filled with ErrorBufLength spaces so the call receives
 							// a 255-character string to write the message into. Trim removes the
 							// unused padding afterwards.
-							strTime = new string(' ',ErrorBufLength);
-							Tm1ApiDef.TM1ValStringGet_CSHW(hUser, hErrorString, ref strTime);
+							strError = new string(' ',ErrorBufLength);
+							Tm1ApiDef.TM1ValStringGet_CSHW(hUser, hErrorString, ref strError);
 						}
 
-						strTime = strTime.Trim();
-						strTime2 = resMgr.GetString("ERROR_ON_LINE") + " " + lineNum + ":\n" + strTime;
+						strError = strError.Trim();
+						strErrorMessage = resMgr.GetString("ERROR_ON_LINE") + " " + lineNum + ":\n" + strError;
 						System.Windows.Forms.MessageBox.Show(null, resMgr.GetString("ERROR_IN_RULE") +
-							"\n" + strTime2, resMgr.GetString("LABEL_ERROR_IN_RULE"),
+							"\n" + strErrorMessage, resMgr.GetString("LABEL_ERROR_IN_RULE"),
 							System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error );
 					}
 					else
@@ -2034,13 +2034,13 @@ namespace Lanrovan.Controls
 		/// Windows Forms default of 100 ms applies. The dimension is taken and cleared and the
 		/// timer stopped before anything else.
 		/// </summary>
-		private void timer2_Tick(object sender, System.EventArgs e)
+		private void subsetEditorTimer_Tick(object sender, System.EventArgs e)
 		{
 			string tmpdim = subsetEditorDimension;
 			subsetEditorDimension = "";
 			editControl1.ContextChoiceController.Items.Clear();
 			editControl1.CloseContextChoice();
-			timer2.Stop();
+			subsetEditorTimer.Stop();
 			try 
 			{
 				editControl1.CloseContextPrompt();
@@ -2089,9 +2089,9 @@ namespace Lanrovan.Controls
 		/// the Errors colours. dimList is loaded once and afterwards only replaced by DB_Refresh.
 		/// Editor lines are numbered from 1.
 		/// </summary>
-		private void timer3_Tick(object sender, System.EventArgs e)
+		private void dimensionCheckTimer_Tick(object sender, System.EventArgs e)
 		{
-			this.timer3.Stop();
+			this.dimensionCheckTimer.Stop();
 			if ( this.dimList == null )
 			{
 				dimList = Tm1ApiDef.GetDims(_cubeName, this.UserHandle, this.ServerHandle);
@@ -2513,7 +2513,7 @@ namespace Lanrovan.Controls
 		{
 			bool matching = true;
 			this.sessionModified = true;			
-			this.timer3.Start();
+			this.dimensionCheckTimer.Start();
 
 			// Clear statusbar text if required
 			if ( this.editControl1.StatusBarSettings.TextPanel.Panel.Text.Length > 0  )
@@ -2640,7 +2640,7 @@ namespace Lanrovan.Controls
 			// F1 - help editor
 			editControl1.Commands.Add("Help.Rules").ProcessCommand += new Syncfusion.Windows.Forms.Edit.ProcessCommandEventHandler(this.Help_Rules);
 			// F11 - help functions
-			editControl1.Commands.Add("Help.Editor").ProcessCommand += new Syncfusion.Windows.Forms.Edit.ProcessCommandEventHandler(this.Help_Editor);
+			editControl1.Commands.Add("Help.Functions").ProcessCommand += new Syncfusion.Windows.Forms.Edit.ProcessCommandEventHandler(this.Help_Functions);
 			// F7 - insert function
 			editControl1.Commands.Add("Insert.Function").ProcessCommand += new Syncfusion.Windows.Forms.Edit.ProcessCommandEventHandler(this.Insert_Function);			
 			// F8 - insert cube ref
@@ -2673,8 +2673,8 @@ namespace Lanrovan.Controls
 			this.editControl1.KeyBinder.BindToCommand(Keys.F7 | Keys.Control, "File.CheckSyntax");
 			// F1 for help rules
 			this.editControl1.KeyBinder.BindToCommand(Keys.F1, "Help.Rules");
-			// F11 for help editor
-			this.editControl1.KeyBinder.BindToCommand(Keys.F11, "Help.Editor");
+			// F11 for help functions
+			this.editControl1.KeyBinder.BindToCommand(Keys.F11, "Help.Functions");
 			// F7 for insert function
 			this.editControl1.KeyBinder.BindToCommand(Keys.F7, "Insert.Function");
 			// F8 for insert cube ref
@@ -2839,7 +2839,7 @@ namespace Lanrovan.Controls
 			ReUtils.CallHelp(this.baseHelpPath + editHelpTop);
 		}
 
-		private void Help_Editor()
+		private void Help_Functions()
 		{
 			ReUtils.CallHelp(this.baseHelpPath + ruleHelpTop);
 		}
@@ -2879,7 +2879,7 @@ namespace Lanrovan.Controls
 				cr.Dispose();
 		}
 		/// <summary>
-		/// Reloads the cached dimension list that timer3_Tick checks "!" names against.
+		/// Reloads the cached dimension list that dimensionCheckTimer_Tick checks "!" names against.
 		/// </summary>
 		private void DB_Refresh()
 		{
@@ -3090,12 +3090,12 @@ namespace Lanrovan.Controls
 				{
 					case "dynamicvalue":
 					    subsetEditorDimension = s;
-						timer2.Start();
+						subsetEditorTimer.Start();
 						e.Cancel = true;
 						break;
 					case "bracket":
 						subsetEditorDimension = s;
-						timer2.Start();
+						subsetEditorTimer.Start();
 						e.Cancel = true;
 						break;
 					case "cube":
@@ -3147,7 +3147,8 @@ namespace Lanrovan.Controls
 						break;
 				}
 			}
-			// dynamicvalue is kept here because timer2_Tick still reads it and clears it itself.
+			// dynamicvalue is kept here because subsetEditorTimer_Tick still reads it and clears it
+			// itself.
 			if ( String.Compare(specialMode, "dynamicvalue", true) != 0) 
 			{
 				specialMode = "";
@@ -3596,8 +3597,8 @@ namespace Lanrovan.Controls
 			this.imageList1 = new System.Windows.Forms.ImageList(this.components);
 			this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
 			this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
-			this.timer2 = new System.Windows.Forms.Timer(this.components);
-			this.timer3 = new System.Windows.Forms.Timer(this.components);
+			this.subsetEditorTimer = new System.Windows.Forms.Timer(this.components);
+			this.dimensionCheckTimer = new System.Windows.Forms.Timer(this.components);
 			this.timerAutoSave = new System.Windows.Forms.Timer(this.components);
 			this.timer1 = new System.Timers.Timer();
 			((System.ComponentModel.ISupportInitialize)(this.editControl1)).BeginInit();
@@ -4543,13 +4544,13 @@ namespace Lanrovan.Controls
 			this.imageList1.Images.SetKeyName(9, "checker.ico");
 			this.imageList1.Images.SetKeyName(10, "bubbles.ico");
 			// 
-			// timer2
+			// subsetEditorTimer
 			// 
-			this.timer2.Tick += new System.EventHandler(this.timer2_Tick);
+			this.subsetEditorTimer.Tick += new System.EventHandler(this.subsetEditorTimer_Tick);
 			// 
-			// timer3
+			// dimensionCheckTimer
 			// 
-			this.timer3.Tick += new System.EventHandler(this.timer3_Tick);
+			this.dimensionCheckTimer.Tick += new System.EventHandler(this.dimensionCheckTimer_Tick);
 			// 
 			// timerAutoSave
 			// 
