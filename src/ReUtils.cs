@@ -339,8 +339,8 @@ namespace Lanrovan.Controls
     {
       string stubXML = "<?xml version=\"1.0\" encoding=\"utf-8\"?>";
       stubXML += "\r\n<preferences>";
-      // add the langauges config file to the user preferences
-      // so on start up the setLangauges() handles this section
+      // add the languages config file to the user preferences
+      // so on start up MergeUserConfig() handles this section
       // better
       Stream s = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Lanrovan.Controls.LanrovanEditConfig.xml");
       XmlDocument xmlLanguagesDoc = new System.Xml.XmlDocument();

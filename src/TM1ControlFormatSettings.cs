@@ -57,9 +57,12 @@ namespace Lanrovan.Controls
                 FontStyle _fontStyle = FontStyle.Regular;
                 // _fontStyle starts at Regular (0) and each flag is toggled at most once, so the
                 // XOR here acts as an OR. For example, bold and italic checked give Bold | Italic.
-                _fontStyle = (bold.Checked) ? _fontStyle ^= FontStyle.Bold : _fontStyle;
-                _fontStyle = (italic.Checked) ? _fontStyle ^= FontStyle.Italic : _fontStyle;
-                _fontStyle = (underline.Checked) ? _fontStyle ^= FontStyle.Underline : _fontStyle;
+                if (bold.Checked)
+                    _fontStyle ^= FontStyle.Bold;
+                if (italic.Checked)
+                    _fontStyle ^= FontStyle.Italic;
+                if (underline.Checked)
+                    _fontStyle ^= FontStyle.Underline;
 
                 _userFormatSetting.Style = _fontStyle;
                 // A Transparent button color is the "no color" state and is saved as an empty
