@@ -124,7 +124,8 @@ namespace Lanrovan.Controls
                 if (_userFormatSetting.UnderlineColor.Length > 0) 
                 {
                     // The stored underline color is a combo item name. Color.FromName takes any
-                    // text; a name that is no known color, such as OliveGreen, gives a transparent one.
+                    // text; a name that is no known color, such as OliveGreen, gives a transparent
+                    // one.
                     colorUnderline.BackColor = Color.FromName(_userFormatSetting.UnderlineColor);
                     cbxUnderlineColor.Text = _userFormatSetting.UnderlineColor;
                 }
